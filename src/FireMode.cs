@@ -1,0 +1,1 @@
+public enum FireMode {single, doubleFire, triple, sides, oneEighty, threeSixty, loop, yShape}

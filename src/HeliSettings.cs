@@ -1,0 +1,3 @@
+public static class HeliSettings {
+	public static bool enemyFollowPlayer = false;
+}

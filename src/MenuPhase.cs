@@ -1,0 +1,1 @@
+public enum MenuPhase {title, select, game}

@@ -1,0 +1,1 @@
+public enum NPCFiringType {onCloseDistance, always}
