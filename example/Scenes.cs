@@ -149,14 +149,20 @@ public static class Scenes
         npc.myBullet = enemyBullet;
         npc.fireRate = 1.5f;
 
-        GameObject stage = new GameObject("Stage1");
-        SpawnWavesMaster spawner = stage.AddComponent<SpawnWavesMaster>();
-        spawner.waves = new[] { new WaveList { enemyPrefab = new[] { enemy, enemy, enemy } }, new WaveList { enemyPrefab = new[] { enemy, enemy, enemy, enemy } } };
-        GameObject circle = new GameObject("CirclePos");
-        circle.transform.parent = stage.transform;
-        spawner.circlePos = circle.AddComponent<CirclePos>();
+        // One stage a stage name, each waiting inactive until the GameManager plays it.
         StageLibrary library = new GameObject("StageLibrary").AddComponent<StageLibrary>();
-        library.stages = new[] { stage.transform };
+        library.stages = new Transform[2];
+        for (int i = 0; i < library.stages.Length; i++)
+        {
+            GameObject stage = new GameObject("Stage" + (i + 1));
+            stage.SetActive(false);
+            SpawnWavesMaster spawner = stage.AddComponent<SpawnWavesMaster>();
+            spawner.waves = new[] { new WaveList { enemyPrefab = new[] { enemy, enemy, enemy } }, new WaveList { enemyPrefab = new[] { enemy, enemy, enemy, enemy } } };
+            GameObject circle = new GameObject("CirclePos");
+            circle.transform.parent = stage.transform;
+            spawner.circlePos = circle.AddComponent<CirclePos>();
+            library.stages[i] = stage.transform;
+        }
         manager.stageLibrary = library;
 
         GameObject missile = Body("Missile", BulletLayer, 2f, true);

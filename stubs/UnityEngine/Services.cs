@@ -57,6 +57,7 @@ namespace UnityEngine
         static int level;
         public static int GetQualityLevel() { return level; }
         public static void SetQualityLevel(int index, bool applyExpensiveChanges) { level = index; }
+        internal static void Clear() { level = 0; }
     }
 
     public static class Screen
