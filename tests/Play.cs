@@ -27,13 +27,14 @@ public static class Play
         Frames(2);
     }
 
-    /// <summary>The game scene of that stage, entered from the title; its player's gun is off.</summary>
-    public static GameManager Game(int stage = 0)
+    /// <summary>The game scene of that stage, entered from the title; its player's gun is off, and without waves none come.</summary>
+    public static GameManager Game(int stage = 0, bool waves = true)
     {
         Title();
         PlayerPrefs.SetInt("StageIndex", stage);
         Load("game");
         GameManager.Instance.player.GetComponent<AutoGun>().enabled = false;
+        if (!waves) GameManager.Instance.CancelInvoke();
         return GameManager.Instance;
     }
 
@@ -65,6 +66,15 @@ public static class Stage
         NPC npc = g.GetComponent<NPC>();
         npc.movement = movement;
         return npc;
+    }
+
+    /// <summary>A still enemy target at pos.</summary>
+    public static GameObject Target(Vector3 pos)
+    {
+        GameObject g = new GameObject("Target");
+        g.transform.position = pos;
+        GameManager.Instance.AddEnemyTarget(g);
+        return g;
     }
 
     /// <summary>A pooled player bullet fired from pos along dir.</summary>
