@@ -13,14 +13,14 @@ public class EffectTests
         GameManager game = Play.Game(waves: false);
         Input.SetKey(KeyCode.LeftArrow, true);
         Play.Seconds(0.5f);
-        float yaw = game.player.eulerAngles.y;
+        float yaw = game.player.rotation.eulerAngles.y;
         Assert.InRange(yaw, 20f, 180f);
         Input.SetKey(KeyCode.RightArrow, true);
         Play.Seconds(0.5f);
-        Assert.Equal(yaw, game.player.eulerAngles.y, 0.01f);
+        Assert.Equal(yaw, game.player.rotation.eulerAngles.y, 0.01f);
         Input.SetKey(KeyCode.LeftArrow, false);
         Play.Seconds(0.25f);
-        Assert.InRange(game.player.eulerAngles.y, yaw - 100f, yaw - 1f);
+        Assert.InRange(game.player.rotation.eulerAngles.y, yaw - 100f, yaw - 1f);
     }
 
     [Fact]
@@ -39,9 +39,9 @@ public class EffectTests
         Assert.Same(enemy, game.FindClosestEnemy());
         Assert.Equal(74f, follow.transform.position.y);
         Assert.Equal(game.getPlayerPos().x, follow.transform.position.x, 0.2f);
-        Assert.Equal(game.player.eulerAngles.y, follow.transform.eulerAngles.y, 0.01f);
+        Assert.Equal(game.player.rotation.eulerAngles.y, follow.transform.rotation.eulerAngles.y, 0.01f);
         Assert.Equal(5f, follow.rb.velocity.x);
-        Assert.Equal(70f, rotate.transform.eulerAngles.y, 2f);
+        Assert.Equal(70f, rotate.transform.rotation.eulerAngles.y, 2f);
         Assert.InRange(avg.transform.position.z, 0.5f, 3f);
     }
 

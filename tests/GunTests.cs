@@ -162,13 +162,13 @@ public class GunTests
         NPC circle = Stage.Enemy(new Vector3(0f, 0f, -100f), NPCMovement.circle);
         Quaternion heading = direct.transform.rotation;
         Play.Frames(1);
-        Assert.InRange(circle.transform.eulerAngles.y, 270f, 271f);
+        Assert.InRange(circle.transform.rotation.eulerAngles.y, 270f, 271f);
         Play.Seconds(1f);
         Assert.Equal(heading, direct.transform.rotation);
-        float yaw1 = sin.transform.eulerAngles.y;
+        float yaw1 = sin.transform.rotation.eulerAngles.y;
         Play.Seconds(2f);
-        Assert.NotEqual(yaw1, sin.transform.eulerAngles.y, 0);
-        Assert.InRange(circle.transform.eulerAngles.y, 280f, 360f);
+        Assert.NotEqual(yaw1, sin.transform.rotation.eulerAngles.y, 0);
+        Assert.InRange(circle.transform.rotation.eulerAngles.y, 280f, 360f);
     }
 
     [Fact]
@@ -246,15 +246,15 @@ public class GunTests
         Play.Seconds(1.1f);
         Assert.True(boss.isFiring());
         Assert.Equal(1, Stage.Count("EnemyBullet(Clone)"));
-        float yaw = boss.transform.eulerAngles.y;
+        float yaw = boss.transform.rotation.eulerAngles.y;
         Play.Seconds(1f);
-        Assert.Equal(yaw + 30f, boss.transform.eulerAngles.y, 0.5f);
+        Assert.Equal(yaw + 30f, boss.transform.rotation.eulerAngles.y, 0.5f);
 
         Play.Seconds(2f);
         Assert.False(boss.isFiring());
-        yaw = boss.transform.eulerAngles.y;
+        yaw = boss.transform.rotation.eulerAngles.y;
         Play.Seconds(1.5f);
-        Assert.Equal(yaw, boss.transform.eulerAngles.y, 0.01f);
+        Assert.Equal(yaw, boss.transform.rotation.eulerAngles.y, 0.01f);
         Assert.Equal(40f, boss.transform.position.x, 1);
         Vector3 toPlayer = (game.getPlayerPos() - part.position).normalized;
         Assert.True(Vector3.Dot(part.forward, toPlayer) > 0.95f);

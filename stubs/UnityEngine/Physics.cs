@@ -64,7 +64,6 @@ namespace UnityEngine
     public class Collision
     {
         public GameObject gameObject { get; internal set; }
-        public Collider collider { get; internal set; }
     }
 
     public static class Physics
@@ -119,8 +118,8 @@ namespace UnityEngine
             touching = now;
             foreach ((SphereCollider a, SphereCollider b) in entered)
             {
-                Engine.Message(a.gameObject, "OnCollisionEnter", new Collision { gameObject = b.gameObject, collider = b });
-                Engine.Message(b.gameObject, "OnCollisionEnter", new Collision { gameObject = a.gameObject, collider = a });
+                Engine.Message(a.gameObject, "OnCollisionEnter", new Collision { gameObject = b.gameObject });
+                Engine.Message(b.gameObject, "OnCollisionEnter", new Collision { gameObject = a.gameObject });
             }
         }
     }

@@ -10,14 +10,10 @@ namespace UnityEngine.SceneManagement
     public struct Scene
     {
         public string name { get; private set; }
-        public int buildIndex { get; private set; }
-        internal Scene(string name, int buildIndex) { this.name = name; this.buildIndex = buildIndex; }
+        internal Scene(string name) { this.name = name; }
     }
 
-    public class AsyncOperation
-    {
-        public bool isDone { get { return Engine.pendingScene == null; } }
-    }
+    public class AsyncOperation { }
 
     public static class SceneManager
     {
@@ -26,7 +22,7 @@ namespace UnityEngine.SceneManagement
         internal static void RaiseLoaded(Scene scene) { if (sceneLoaded != null) sceneLoaded(scene, LoadSceneMode.Single); }
         internal static void ClearHandlers() { sceneLoaded = null; }
 
-        public static Scene GetActiveScene() { return new Scene(Engine.activeScene, Array.IndexOf(Engine.buildScenes, Engine.activeScene)); }
+        public static Scene GetActiveScene() { return new Scene(Engine.activeScene); }
         public static void LoadScene(string sceneName) { Engine.pendingScene = sceneName; }
         public static void LoadScene(int sceneBuildIndex) { LoadScene(Engine.buildScenes[sceneBuildIndex]); }
         public static AsyncOperation LoadSceneAsync(string sceneName) { LoadScene(sceneName); return new AsyncOperation(); }

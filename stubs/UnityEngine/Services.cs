@@ -15,7 +15,7 @@ namespace UnityEngine
         public static float time { get; private set; }
         public static float deltaTime { get; private set; }
         public static float unscaledDeltaTime { get; private set; }
-        public static int frameCount { get; private set; }
+        internal static int frameCount { get; private set; }
         public static float timeScale = 1f;
 
         internal static void Advance(float dt)
@@ -105,8 +105,6 @@ namespace UnityEngine
         public static bool GetKey(KeyCode key) { return held.Contains(key); }
         /// <summary>True in the frame the key went down.</summary>
         public static bool GetKeyDown(KeyCode key) { return pressed.Contains(key); }
-        public static int touchCount { get { return touches.Length; } }
-        public static Touch GetTouch(int index) { return touches[index]; }
 
         /// <summary>The arrow keys: -1 left, 1 right.</summary>
         public static float GetAxis(string axisName)
