@@ -142,6 +142,7 @@ public class GunTests
     public void HomingEnemiesCloseInStopAndFire()
     {
         GameManager game = Play.Game(waves: false);
+        game.player.GetComponent<SphereCollider>().enabled = false;
         NPC enemy = Stage.Enemy(new Vector3(0f, 0f, 130f));
         Play.Seconds(1f);
         float dist = enemy.transform.position.magnitude;

@@ -215,7 +215,7 @@ public class MenuTests
     [Fact]
     public void FirstBootClearsTheSessionFlagsAndFillsOnlyMissingSettings()
     {
-        Scenes.Setup();
+        Play.Setup();
         PlayerPrefs.SetInt("StageWasCompleted", 0);
         PlayerPrefs.SetInt("StageWasUnlocked", 1);
         PlayerPrefs.SetFloat("CameraOrtho", 120f);

@@ -15,9 +15,16 @@ public static class Play
     public static void Seconds(float seconds) { Frames((int)Math.Ceiling(seconds * 60f)); }
     public static string Scene { get { return SceneManager.GetActiveScene().name; } }
 
-    public static void Title()
+    /// <summary>The example's scenes afresh, with a repeatable Random.</summary>
+    public static void Setup()
     {
         Scenes.Setup();
+        UnityEngine.Random.InitState(1);
+    }
+
+    public static void Title()
+    {
+        Setup();
         Load("title");
     }
 
