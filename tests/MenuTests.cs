@@ -32,17 +32,11 @@ public class MenuTests
         Assert.False(black.enabled);
         MySceneLoader.LoadLevel("select");
         Assert.True(black.enabled);
-        Play.Frames(1);
-        Assert.Equal("blankLoader", Play.Scene);
-        Play.Seconds(0.1f);
-        Assert.Equal("select", Play.Scene);
+        Play.ThroughBlankLoaderTo("select");
         Assert.False(black.enabled);
 
         MySceneLoader.Reload();
-        Play.Frames(1);
-        Assert.Equal("blankLoader", Play.Scene);
-        Play.Seconds(0.1f);
-        Assert.Equal("select", Play.Scene);
+        Play.ThroughBlankLoaderTo("select");
     }
 
     [Fact]
@@ -148,10 +142,7 @@ public class MenuTests
         Assert.False(PlayerPrefs.HasKey("CancelAutomaticLogin"));
 
         exit.Cancel();
-        Play.Frames(1);
-        Assert.Equal("blankLoader", Play.Scene);
-        Play.Seconds(0.1f);
-        Assert.Equal("title", Play.Scene);
+        Play.ThroughBlankLoaderTo("title");
     }
 
     [Fact]

@@ -45,6 +45,15 @@ public static class Play
         return GameManager.Instance;
     }
 
+    /// <summary>The next frame shows blankLoader, which then loads scene.</summary>
+    public static void ThroughBlankLoaderTo(string scene)
+    {
+        Frames(1);
+        Assert.Equal("blankLoader", Scene);
+        Seconds(0.1f);
+        Assert.Equal(scene, Scene);
+    }
+
     public static T Find<T>(string name) { return GameObject.Find(name).GetComponent<T>(); }
 
     /// <summary>A new scene object with the component, its fields set before Awake as a scene file would.</summary>
