@@ -1,5 +1,6 @@
 // The start: loads the title, presses its start button as a player would, plays the stage at 60
-// frames a second with a turn key held for a while, and prints what happened.
+// frames a second while the helicopter flies straight out until it first hits the border, then turns
+// left for a moment every two seconds so that it stays near, and prints what happened.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -22,11 +23,12 @@ public static class Program
         GameObject.Find("Buttons").GetComponent<ButtonHelper>().TitleScreenStartButton();
 
         int wave = 0, shots = 0, enemyShots = 0, destroyed = 0;
+        bool hitBorder = false;
         HashSet<Object> bullets = new HashSet<Object>(), enemies = new HashSet<Object>();
         float end = Time.time + 180f;
         while (Time.time < end)
         {
-            Input.SetKey(KeyCode.LeftArrow, Time.time > 5f && Time.time < 7f);
+            Input.SetKey(KeyCode.LeftArrow, hitBorder && Time.time % 2f < 0.3f);
             Engine.Step(Frame);
             GameManager game = GameManager.Instance;
             if (game == null) continue;
@@ -34,6 +36,11 @@ public static class Program
             {
                 wave = game.getCurrentWave();
                 Console.WriteLine("[" + Time.time.ToString("F2") + "s] wave " + wave + " started");
+            }
+            if (game.didPlayerHitBorder() && !hitBorder)
+            {
+                hitBorder = true;
+                Console.WriteLine("[" + Time.time.ToString("F2") + "s] the player hit the border at " + game.getPlayerPos());
             }
             HashSet<Object> nowBullets = new HashSet<Object>(Object.FindObjectsOfType(typeof(BulletMovement)));
             foreach (Object b in nowBullets)

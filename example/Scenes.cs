@@ -136,6 +136,8 @@ public static class Scenes
         GameObject borderObject = new GameObject("Border");
         Border border = borderObject.AddComponent<Border>();
         border.borderMarker = marker;
+        // The ring starts where the waves spawn, so a helicopter flying straight out meets it in the first wave
+        border.radius = 140;
         border.lineRenderer = borderObject.AddComponent<LineRenderer>();
         manager.border = border;
 

@@ -18,6 +18,7 @@ public class GameManager : MonoBehaviour {
 	public float firstWaveDelay = 1f;
 	public float wavePause = 2f;
 	public float missileChargeTime = 10f;
+	public float playerSpeed = 30f;
 
 	List<GameObject> enemyTargets = new List<GameObject>();
 	Rigidbody playerRb;
@@ -55,6 +56,10 @@ public class GameManager : MonoBehaviour {
 	void Update () {
 
 		Shake ();
+		// The player flies forward all the time; it stops while both sides are held and at game over
+		if (playerRb != null) {
+			playerRb.velocity = gameOver || Both () ? Vector3.zero : player.forward * playerSpeed;
+		}
 		if (gameOver) {
 			return;
 		}

@@ -8,16 +8,23 @@ using Xunit;
 public class EffectTests
 {
     [Fact]
-    public void TurnKeysTurnThePlayerAndBothHoldIt()
+    public void ThePlayerFliesAlongItsHeadingTurnsWithTheKeysAndStopsWithBoth()
     {
         GameManager game = Play.Game(waves: false);
+        Vector3 start = game.getPlayerPos();
+        Play.Seconds(0.5f);
+        Assert.Equal(start + Vector3.forward * 15f, game.getPlayerPos());
         Input.SetKey(KeyCode.LeftArrow, true);
         Play.Seconds(0.5f);
         float yaw = game.player.rotation.eulerAngles.y;
         Assert.InRange(yaw, 20f, 180f);
+        Assert.True(Vector3.Dot(game.player.forward * 30f, game.getPlayerVelocity()) > 890f);
         Input.SetKey(KeyCode.RightArrow, true);
+        Play.Frames(1);
+        start = game.getPlayerPos();
         Play.Seconds(0.5f);
         Assert.Equal(yaw, game.player.rotation.eulerAngles.y, 0.01f);
+        Assert.Equal(start, game.getPlayerPos());
         Input.SetKey(KeyCode.LeftArrow, false);
         Play.Seconds(0.25f);
         Assert.InRange(game.player.rotation.eulerAngles.y, yaw - 100f, yaw - 1f);
@@ -28,7 +35,6 @@ public class EffectTests
     {
         GameManager game = Play.Game(waves: false);
         game.player.position = new Vector3(10f, 0f, 20f);
-        game.player.GetComponent<Rigidbody>().velocity = new Vector3(5f, 0f, 0f);
         GameObject enemy = new GameObject("Enemy") { layer = Scenes.EnemyLayer };
         FollowPlayer follow = Play.Make<FollowPlayer>(f => { f.followRotation = true; f.followVelocity = true; f.rb = f.gameObject.AddComponent<Rigidbody>(); });
         DebugInputRotate rotate = Play.Make<DebugInputRotate>();
@@ -40,7 +46,7 @@ public class EffectTests
         Assert.Equal(74f, follow.transform.position.y);
         Assert.Equal(game.getPlayerPos().x, follow.transform.position.x, 0.2f);
         Assert.Equal(game.player.rotation.eulerAngles.y, follow.transform.rotation.eulerAngles.y, 0.01f);
-        Assert.Equal(5f, follow.rb.velocity.x);
+        Assert.Equal(game.playerSpeed, follow.rb.velocity.magnitude, 0.01f);
         Assert.Equal(70f, rotate.transform.rotation.eulerAngles.y, 2f);
         Assert.InRange(avg.transform.position.z, 0.5f, 3f);
     }

@@ -59,8 +59,8 @@ public class GunTests
     public void MissileGunLaunchesAtTheClosestEnemyAndEmptiesTheCharge()
     {
         GameManager game = Play.Game(waves: false);
-        Stage.Target(new Vector3(-100f, 0f, 0f));
         Play.Seconds(5f);
+        Stage.Target(game.getPlayerPos() + new Vector3(-100f, 0f, 0f));
         Assert.Equal(0.5f, game.getChargePercent(), 1);
         Gun(FireMode.single, BulletType.missile, 1);
         Play.Frames(1);
@@ -143,6 +143,7 @@ public class GunTests
     {
         GameManager game = Play.Game(waves: false);
         game.player.GetComponent<SphereCollider>().enabled = false;
+        game.playerSpeed = 0f;
         NPC enemy = Stage.Enemy(new Vector3(0f, 0f, 130f));
         Play.Seconds(1f);
         float dist = enemy.transform.position.magnitude;

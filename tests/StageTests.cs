@@ -21,7 +21,7 @@ public class StageTests
         Assert.Equal(3, Enemies().Length);
         foreach (NPC e in Enemies())
         {
-            Vector3 toPlayer = game.getPlayerPos() - e.transform.position;
+            Vector3 toPlayer = game.getCurrentOrigo() - e.transform.position;
             Assert.InRange(toPlayer.magnitude, 135f, 140.01f);
             Assert.True(Vector3.Dot(e.transform.forward, toPlayer.normalized) > 0.99f);
         }
@@ -63,29 +63,29 @@ public class StageTests
     }
 
     [Fact]
-    public void APlayerOutsideTheBorderIsHitOrKilled()
+    public void APlayerThatFliesOutOfTheBorderIsHitOrKilled()
     {
         GameManager game = Play.Game();
         Play.Seconds(1.1f);
-        game.player.position = new Vector3(0f, 0f, 300f);
-        Play.Frames(1);
+        Vector3 start = game.getPlayerPos();
+        for (int i = 0; i < 600 && !game.didPlayerHitBorder(); i++) Play.Frames(1);
         Assert.True(game.didPlayerHitBorder());
+        Assert.True(game.getPlayerPos().z - start.z > 100f);
         Assert.False(game.isGameOver());
-        game.player.position = Vector3.zero;
-        Play.Frames(1);
-        Assert.False(game.didPlayerHitBorder());
 
         Play.Find<Border>("Border").killPlayer = true;
-        game.player.position = new Vector3(300f, 50f, 0f);
         Play.Frames(1);
         Assert.True(game.isGameOver());
         Assert.False(game.didPlayerWon());
+        Play.Frames(1);
+        Assert.Equal(Vector3.zero, game.getPlayerVelocity());
     }
 
     [Fact]
     public void TargetsAreTheClosestActiveWithinTheSquaredDistance()
     {
         GameManager game = Play.Game();
+        game.player.position = Vector3.zero;
         NPC far = Stage.Enemy(new Vector3(0f, 0f, 125f));
         Assert.Null(game.getEnemyTarget(15000));
         Assert.Same(far.transform, game.getEnemyTarget(17000));
