@@ -66,8 +66,10 @@ public class GeneralManager : MonoBehaviour {
 		PlayerPrefs.SetInt ("ChosenHeli", next);
 	}
 
+	// An out-of-range choice falls back to the first helicopter, as ButtonHelper.UpdateMesh does
 	public string getHeliName () {
-		return heliNames[getChosenHeli ()];
+		int chosen = getChosenHeli ();
+		return heliNames[chosen >= 0 && chosen < heliNames.Length ? chosen : 0];
 	}
 
 	// The first helicopter is always available

@@ -19,4 +19,12 @@ public class StageIcons : MonoBehaviour {
 			icons[i].color = c;
 		}
 	}
+
+	// An icon's press: an unlocked stage becomes the one StartGame plays; a locked one only clicks
+	public void SelectStage (int index) {
+		if (index <= GeneralManager.Instance.getHighestStageUnlocked ()) {
+			PlayerPrefs.SetInt ("StageIndex", index);
+		}
+		SoundManager.Instance.MenuClick ();
+	}
 }

@@ -67,10 +67,17 @@ public class MenuTests
     }
 
     [Fact]
-    public void HelicopterSelectShowsTheLockedOneAndStartsOnlyUnlocked()
+    public void SelectChoosesOnlyAnUnlockedStageAndStartsOnlyAnUnlockedHelicopter()
     {
         Play.Title();
         Play.Load("select");
+        StageIcons icons = Play.Find<StageIcons>("StageIcons");
+        icons.SelectStage(1);
+        Assert.Equal(0, PlayerPrefs.GetInt("StageIndex"));
+        Assert.Equal("click", Play.LastSfx.name);
+        PlayerPrefs.SetInt("HighestStage", 1);
+        icons.SelectStage(1);
+        Assert.Equal(1, PlayerPrefs.GetInt("StageIndex"));
         ButtonHelper helper = Play.Find<ButtonHelper>("Buttons");
         GameObject lockIcon = helper.GetComponent<DebugShowWhenLocked>().obj;
         Assert.False(lockIcon.activeSelf);
@@ -93,16 +100,21 @@ public class MenuTests
         Assert.True(SoundManager.Instance.musicSource.isPlaying);
         Play.Seconds(0.2f);
         Assert.Equal("game", Play.Scene);
+        Assert.True(GameManager.Instance.stageLibrary.stages[1].gameObject.activeSelf);
+        Assert.False(GameManager.Instance.stageLibrary.stages[0].gameObject.activeSelf);
     }
 
     [Fact]
-    public void BrowsingWrapsRoundTheHelicopters()
+    public void BrowsingWrapsRoundTheHelicoptersAndAnOutOfRangeChoiceShowsTheFirst()
     {
         Play.Title();
         GeneralManager.Instance.BrowseHeli(-1);
         Assert.Equal("Gunship", GeneralManager.Instance.getHeliName());
         GeneralManager.Instance.BrowseHeli(1);
         Assert.Equal(0, GeneralManager.Instance.getChosenHeli());
+        PlayerPrefs.SetInt("ChosenHeli", 5);
+        Play.Load("select");
+        Assert.Equal("Scout", Play.Find<ButtonHelper>("Buttons").heliName.text);
     }
 
     [Fact]
