@@ -2,8 +2,8 @@ using UnityEngine;
 using System.Collections.Generic;
 
 /// <summary>
-/// One per game scene: knows the player and the enemy targets, plays the waves of the current
-/// stage, checks the player against the border, ends the game and charges the missiles.
+/// One per game scene: flies the player and knows it and the enemy targets, plays the waves of the
+/// current stage, checks the player against the border, ends the game and charges the missiles.
 /// </summary>
 public class GameManager : MonoBehaviour {
 
