@@ -30,7 +30,7 @@ void Explode () {
 
 					if (hit.transform.root != hit.transform) {
 
-						break;
+						continue;
 					}
 
 				}

@@ -33,7 +33,7 @@ public class Border : MonoBehaviour {
 	Vector3[] randomPos;
 	Vector3 currentOrigo;
 	float smoothTime = 0.55f;
-	Vector3 velocity = Vector3.zero;
+	Vector3[] velocity;
 	float yVelocity;
 	bool kuristus;
 
@@ -49,6 +49,7 @@ public class Border : MonoBehaviour {
 		/////////////BORDER/////////////
 
 		markers = new List<GameObject>();
+		velocity = new Vector3[count];
 
 		// Every marker is created here, inactive; GetMarker only reuses them, so there are never
 		// more than count.
@@ -270,7 +271,7 @@ void CreateRandomPositions () {
 			// position.
 			Vector3 changing = currentOrigo + (nextPos * radius* 2);
 			
-			Vector3 tempPos = Vector3.SmoothDamp(markers[i].transform.position, changing, ref velocity, smoothTime);
+			Vector3 tempPos = Vector3.SmoothDamp(markers[i].transform.position, changing, ref velocity[i], smoothTime);
 			markers[i].transform.position = tempPos;
 			
 			

@@ -141,9 +141,9 @@ public class BulletMovement : MonoBehaviour
 
         if (unsharpness > 0)
         {
-            // birthTime was just set to Time.time, so the sine argument is 0 here and this
-            // rotation is 0 unless the clock advances in between.
-            myTransform.Rotate(Vector3.up * (Mathf.Sin((Time.time - birthTime) * 15) * unsharpness));
+            // The spread swings with the clock, so shots fired in a row fan out by up to
+            // unsharpness degrees.
+            myTransform.Rotate(Vector3.up * (Mathf.Sin(Time.time * 15) * unsharpness));
         }
         // Toggling isKinematic on and off clears the velocity and angular velocity left over from
         // the previous use of this pooled body.
@@ -172,6 +172,7 @@ public class BulletMovement : MonoBehaviour
         {
             // Slowing bullets start at full speed and SmoothDamp toward zero in Update.
             speed = fullSpeed;
+            refe = 0f;
         }
         
     }
@@ -229,7 +230,7 @@ public class BulletMovement : MonoBehaviour
         }
         else if (slowDown)
         {
-            // refe holds SmoothDamp's velocity between frames; it is never reset on reuse.
+            // refe holds SmoothDamp's velocity between frames; OnEnable resets it for each shot.
             speed = Mathf.SmoothDamp(speed, 0, ref refe, slowDownDuration);
         }
         else

@@ -92,8 +92,8 @@ public class ButtonHelper : MonoBehaviour
 
     void UpdateMesh()
     {
-        // Does nothing with one or no meshes, so a single-model screen is never hidden.
-        if (meshes == null || meshes.Length <= 1)
+        // Does nothing without meshes.
+        if (meshes == null || meshes.Length == 0)
         {
             return;
         }

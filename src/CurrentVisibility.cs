@@ -26,6 +26,11 @@ public class CurrentVisibility : MonoBehaviour {
         if(firstTimeSeen && !isVisible)
         {
             secondsBeenNotVisible += Time.deltaTime;
+            if (secondsBeenNotVisible > removeAfter)
+            {
+                Reset();
+                gameObject.SetActive(false);
+            }
         }
     }
 
@@ -53,13 +58,6 @@ public class CurrentVisibility : MonoBehaviour {
         if (doDebug)
         {
             Debug.Log("<color=#FF00FFFF>" + gameObject.name + " became invisible</color>");
-        }
-        // The check runs only at the moment it becomes invisible, so the off-screen time counted
-        // from the previous hiding must already exceed removeAfter.
-        if (removeNotVisible && firstTimeSeen && secondsBeenNotVisible > removeAfter)
-        {
-            Reset();
-            gameObject.SetActive(false);
         }
     }
 

@@ -43,10 +43,11 @@ public class DamageTests
         Stage.Pool("flash");
         GameObject bomb = Engine.Prefab("Bomb");
         Bomb settings = bomb.AddComponent<Bomb>();
-        settings.mask = 1 << Scenes.EnemyLayer;
+        settings.mask = (1 << Scenes.EnemyLayer) | (1 << 11);
         settings.delay = 0.2f;
         settings.radius = 50f;
         BombPrepare prepare = Play.Make<BombPrepare>(p => { p.bomb = bomb; p.transform.position = new Vector3(0f, 0f, 100f); });
+        GameObject part = Play.Make<SphereCollider>(c => { c.gameObject.layer = 11; c.transform.parent = new GameObject("Body").transform; c.transform.position = new Vector3(0f, 0f, 110f); }).gameObject;
         NPC hit = Still(new Vector3(0f, 0f, 130f));
         NPC far = Still(new Vector3(0f, 0f, -100f));
         GameObject plain = Play.Make<SphereCollider>(c => { c.gameObject.layer = Scenes.EnemyLayer; c.transform.position = new Vector3(0f, 0f, 90f); }).gameObject;
@@ -59,6 +60,7 @@ public class DamageTests
         Assert.False(hit.gameObject.activeSelf);
         Assert.False(plain.activeSelf);
         Assert.True(far.gameObject.activeSelf);
+        Assert.True(part.activeSelf);
         Assert.Equal(2, Stage.Count("flash(Clone)"));
     }
 

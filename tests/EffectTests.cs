@@ -118,7 +118,6 @@ public class EffectTests
         seen.gameObject.SendMessage("OnBecameInvisible");
         Assert.True(seen.gameObject.activeSelf);
         Play.Seconds(4.1f);
-        seen.gameObject.SendMessage("OnBecameInvisible");
         Assert.False(seen.gameObject.activeSelf);
     }
 

@@ -89,7 +89,8 @@ public class GunTests
         GameManager game = Play.Game(waves: false);
         GameObject shot = Stage.Shoot(Vector3.zero, Vector3.right);
         Rigidbody rb = shot.GetComponent<Rigidbody>();
-        Assert.Equal(70f, rb.velocity.x, 2);
+        Assert.Equal(70f, rb.velocity.magnitude, 2);
+        Assert.True(rb.velocity.x > 69.8f);
         Play.Seconds(1f);
         Assert.InRange(rb.velocity.x, 59f, 70f);
         Assert.InRange(shot.transform.position.x, 55f, 70f);
@@ -115,7 +116,7 @@ public class GunTests
     public void SineSlowingLaserAndFrozenBullets()
     {
         Play.Game(waves: false);
-        BulletMovement wave = Bullet(m => m.useSinWave = true);
+        BulletMovement wave = Bullet(m => { m.useSinWave = true; m.unsharpness = 0f; });
         BulletMovement slow = Bullet(m => m.slowDown = true);
         Play.Seconds(0.1f);
         float side = wave.rb.velocity.x, speed = slow.rb.velocity.magnitude;
