@@ -55,7 +55,7 @@ public class Border : MonoBehaviour {
 		// more than count.
 		for (int i = 0; i < count; i++) {
 
-			GameObject m = (GameObject) Instantiate (borderMarker);
+			GameObject m = Instantiate (borderMarker);
 			m.SetActive (false);
 			markers.Add (m);
 				}

@@ -344,7 +344,7 @@ public class NPC : MonoBehaviour {
         float y = transform.position.y;
         // Moved by setting position, so the jump of e.g. 60 units is instant and the body does not
         // travel the path in between.
-        Vector3 pos = transform.position + transform.forward*(float)dashLength;
+        Vector3 pos = transform.position + transform.forward*dashLength;
         pos.y = y;                  // keep the thing in level - dont need y-component, but dont want it
         transform.position = pos;
 
@@ -364,7 +364,7 @@ public class NPC : MonoBehaviour {
         if(Time.time < nextFire || GameManager.Instance.isGameOver()){
 			return;
 		}
-		GameObject g = Instantiate(myBullet) as GameObject;
+		GameObject g = Instantiate(myBullet);
 		Vector3 pos = bulletStartPoint.position;
 		// Muzzle x and z but the player's height, so bullets travel in the player's plane.
 		pos.y = GameManager.Instance.getPlayerPos().y;

@@ -26,7 +26,7 @@ public class NPCBossGun : MonoBehaviour {
         if(Time.time < nextFire){
 			return;
 		}
-		GameObject g = Instantiate(myBullet) as GameObject;
+		GameObject g = Instantiate(myBullet);
 		Vector3 pos = transform.position;
 		g.transform.position = pos;      // Prefab has height -3.4
 		g.transform.rotation = transform.rotation;

@@ -45,7 +45,7 @@ public class NPCGun : MonoBehaviour {
         if(Time.time < nextFire || GameManager.Instance.isGameOver()){
 			return;
 		}
-		GameObject g = Instantiate(myBullet) as GameObject;
+		GameObject g = Instantiate(myBullet);
 		Vector3 pos = transform.position;
 		// Player's height, so bullets travel in the player's plane.
 		pos.y = GameManager.Instance.getPlayerPos().y;

@@ -20,7 +20,7 @@ public class PoolManager : MonoBehaviour {
 		foreach (GameObject prefab in prefabs) {
 			List<GameObject> pool = new List<GameObject>();
 			for (int i = 0; i < poolSize; i++) {
-				GameObject g = (GameObject) Instantiate (prefab);
+				GameObject g = Instantiate (prefab);
 				g.SetActive (false);
 				pool.Add (g);
 			}

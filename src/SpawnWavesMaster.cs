@@ -16,7 +16,7 @@ public class SpawnWavesMaster : MonoBehaviour {
 				continue;
 			}
 			circlePos.NextPos ();
-			GameObject enemy = (GameObject) Instantiate (enemyPrefab, circlePos.transform.position, circlePos.transform.rotation);
+			GameObject enemy = Instantiate (enemyPrefab, circlePos.transform.position, circlePos.transform.rotation);
 			GameManager.Instance.AddEnemyTarget (enemy);
 		}
 	}
