@@ -29,7 +29,6 @@ public class CirclePos : MonoBehaviour {
 
     public void NextPos()
     {
-        int previousX = rotations[x];
         x++;
 
         //shuffle if reached end

@@ -20,7 +20,6 @@ public class FPSDisplay : MonoBehaviour {
 		// Font height is 2% of screen height, e.g. 20 px on a 1000 px screen.
 		style.fontSize = h * 2 / 100;
 		style.normal.textColor = new Color (0.1f, 0f, 0.5f, 1.0f);
-		float msec = deltaTime * 1000.0f;
 		float fps = 1.0f / deltaTime;
 		float roundet = Mathf.Round(fps);
 		string text = roundet.ToString() + " FPS";

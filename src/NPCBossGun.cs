@@ -27,8 +27,7 @@ public class NPCBossGun : MonoBehaviour {
 			return;
 		}
 		GameObject g = Instantiate(myBullet);
-		Vector3 pos = transform.position;
-		g.transform.position = pos;      // Prefab has height -3.4
+		g.transform.position = transform.position;      // Prefab has height -3.4
 		g.transform.rotation = transform.rotation;
 		g.SetActive (true);
 		nextFire = Time.time+fireRate;
