@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 20 and 21: damage and specials.
+// Damage and specials.
 public class DamageTests
 {
     static NPC Still(Vector3 pos)

@@ -4,7 +4,7 @@ using UnityEngine.PostProcessing;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 22 and 23: control, helpers and effects.
+// Control, helpers and effects.
 public class EffectTests
 {
     [Fact]

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Jobs 16 to 19: player guns, bullet flight, enemies and the boss.
+// Player guns, bullet flight, enemies and the boss.
 public class GunTests
 {
     static AutoGun Gun(FireMode mode, BulletType type = BulletType.standard, int maxBullets = -1)

@@ -4,7 +4,7 @@ using UnityEngine.Analytics;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 1 to 14: menus and flow.
+// Menus and flow.
 public class MenuTests
 {
     [Fact]

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Job 15: a stage, and the rules of the GameManager that the play jobs rest on.
+// A stage, and the rules of the GameManager that play rests on.
 public class StageTests
 {
     static NPC[] Enemies() { return (NPC[])Object.FindObjectsOfType(typeof(NPC)); }
